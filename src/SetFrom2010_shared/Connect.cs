@@ -56,6 +56,17 @@ namespace SetFrom2010_shared
                 }
                 catch
                 { }
+
+                oOutlook.OptionsPagesAdd += new ApplicationEvents_11_OptionsPagesAddEventHandler(oOutlook_OptionsPagesAdd);
+            }
+        }
+
+        public void OnDisconnection(Extensibility.ext_DisconnectMode disconnectMode, ref System.Array custom)
+        {
+            if (oOutlook != null)
+            {
+                oOutlook.OptionsPagesAdd -= new ApplicationEvents_11_OptionsPagesAddEventHandler(oOutlook_OptionsPagesAdd);
+                oOutlook = null;
             }
         }
 
@@ -143,6 +154,10 @@ namespace SetFrom2010_shared
 
             // The caption passed here is the same as the page's Caption property.
             pages.Add(new SetFrom2010PropertyPage(), "SetFrom");
+        }
+
+        public void OnStartupComplete(ref System.Array custom)
+        {
         }
 
         public void OnBeginShutdown(ref System.Array custom)

@@ -277,9 +277,7 @@ namespace SetFrom2010_shared
         {
             if (blnRealClick)
             {
-                // Dirty reflects only this box. Reverting it clears the flag even if the other box
-                // still differs.
-                SetIsDirty((OlOrigFrom.Trim() != textBoxFrom.Text.Trim()));
+                SetIsDirty((OlOrigFrom.Trim() != textBoxFrom.Text.Trim()) || (OlOrigReplyTo.Trim() != textBoxReplyTo.Text.Trim()));
             }
         }
 
@@ -287,7 +285,7 @@ namespace SetFrom2010_shared
         {
             if (blnRealClick)
             {
-                SetIsDirty((OlOrigReplyTo.Trim() != textBoxReplyTo.Text.Trim()));
+                SetIsDirty((OlOrigFrom.Trim() != textBoxFrom.Text.Trim()) || (OlOrigReplyTo.Trim() != textBoxReplyTo.Text.Trim()));
             }
         }
     }

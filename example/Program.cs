@@ -2,6 +2,7 @@
 // explorer window, loads the add-in as Outlook does, runs the verbs on its command line in order,
 // then shuts the add-in down.
 using System;
+using System.Linq;
 using Extensibility;
 using Microsoft.Office.Interop.Outlook;
 using SetFrom2010_shared;
@@ -23,8 +24,14 @@ static class Program
                 case "options":
                     new OptionsDialog(outlook).ShowDialog();
                     break;
+                case "new-mail":
+                    var mail = (MailItem)outlook.CreateItem(OlItemType.olMailItem);
+                    mail.Display();
+                    Console.WriteLine("From: " + (mail.Sender == null ? "" : mail.Sender.Address));
+                    Console.WriteLine("Reply-To: " + string.Join("; ", mail.ReplyRecipients.Cast<Recipient>().Select(recipient => recipient.Name)));
+                    break;
                 default:
-                    Console.Error.WriteLine("unknown verb: " + verb + " (verbs: options)");
+                    Console.Error.WriteLine("unknown verb: " + verb + " (verbs: options, new-mail)");
                     return 2;
             }
         }

@@ -61,6 +61,13 @@ public class AddInTests
         return dialog;
     }
 
+    private static MailItem NewMail(Application outlook)
+    {
+        var mail = (MailItem)outlook.CreateItem(OlItemType.olMailItem);
+        mail.Display();
+        return mail;
+    }
+
     [Fact]
     public void PageShowsStoredValues()
     {
@@ -127,9 +134,10 @@ public class AddInTests
     [Theory]
     [InlineData(0, false)]
     [InlineData(1, true)]
-    public void InactiveAddInAddsNoPage(int explorers, bool disconnect)
+    public void InactiveAddInAddsNoPageAndLeavesMailAsItIs(int explorers, bool disconnect)
     {
         var outlook = Start(explorers);
+        Store("me@example.org", "replies@example.org");
         if (disconnect)
         {
             Array custom = new object[0];
@@ -139,6 +147,48 @@ public class AddInTests
         {
             Assert.Empty(Find<TabControl>(dialog, "tabs").TabPages);
         }
+        var mail = NewMail(outlook);
+        Assert.Null(mail.Sender);
+        Assert.Equal(0, mail.ReplyRecipients.Count);
+    }
+
+    [Fact]
+    public void NewMailGetsStoredFromAndReplyTo()
+    {
+        var outlook = Start();
+        Store("me@example.org", "replies@example.org");
+        var mail = NewMail(outlook);
+        Assert.Equal("me@example.org", mail.Sender.Address);
+        var replyTo = mail.ReplyRecipients.Cast<Recipient>().Single();
+        Assert.Equal("replies@example.org", replyTo.Name);
+        Assert.NotNull(replyTo.AddressEntry);
+    }
+
+    [Fact]
+    public void NewMailGetsValuesAppliedInOptions()
+    {
+        var outlook = Start();
+        Store("me@example.org", "replies@example.org");
+        NewMail(outlook);
+        using (var dialog = ShowOptions(outlook))
+        {
+            Find<TextBox>(dialog, "textBoxFrom").Text = "new@example.org";
+            Find<TextBox>(dialog, "textBoxReplyTo").Text = "";
+            Find<Button>(dialog, "applyButton").PerformClick();
+        }
+        var mail = NewMail(outlook);
+        Assert.Equal("new@example.org", mail.Sender.Address);
+        Assert.Equal(0, mail.ReplyRecipients.Count);
+    }
+
+    [Fact]
+    public void FromThatIsNoAddressLeavesSenderUnset()
+    {
+        var outlook = Start();
+        Store("Me", "replies@example.org");
+        var mail = NewMail(outlook);
+        Assert.Null(mail.Sender);
+        Assert.Equal("replies@example.org", mail.ReplyRecipients.Cast<Recipient>().Single().Name);
     }
 
     [Fact]

@@ -16,6 +16,7 @@ namespace SetFrom2010_shared
         private MailItem oMailItem;
         private string  OlFrom, OlReplyTo;
         private AddressEntry oAE;
+        private Inspectors oInspectors;
         private bool blnReRead=true;
 
         public Connect()
@@ -58,6 +59,8 @@ namespace SetFrom2010_shared
                 { }
 
                 oOutlook.OptionsPagesAdd += new ApplicationEvents_11_OptionsPagesAddEventHandler(oOutlook_OptionsPagesAdd);
+                oInspectors = oOutlook.Inspectors;
+                oInspectors.NewInspector += new InspectorsEvents_NewInspectorEventHandler(oInspectors_NewInspector);
             }
         }
 
@@ -66,6 +69,8 @@ namespace SetFrom2010_shared
             if (oOutlook != null)
             {
                 oOutlook.OptionsPagesAdd -= new ApplicationEvents_11_OptionsPagesAddEventHandler(oOutlook_OptionsPagesAdd);
+                oInspectors.NewInspector -= new InspectorsEvents_NewInspectorEventHandler(oInspectors_NewInspector);
+                oInspectors = null;
                 oOutlook = null;
             }
         }
@@ -141,6 +146,49 @@ namespace SetFrom2010_shared
             }
 
             return sOut.Trim();
+        }
+
+        /// <summary>
+        /// Puts the profile's default From and Reply-To on a new, unsent mail as its window opens.
+        /// </summary>
+        private void oInspectors_NewInspector(Inspector Inspector)
+        {
+            oMailItem = Inspector.CurrentItem as MailItem;
+            if ((oMailItem == null) || oMailItem.Sent)
+            {
+                oMailItem = null;
+                return;
+            }
+
+            if (blnReRead)
+            {
+                NameSpace oNS = oOutlook.GetNamespace("MAPI");
+                GetOLInfoByProfileName(oNS.CurrentProfileName);
+
+                oAE = null;
+                if (OlFrom != "")
+                {
+                    Recipient oRecip = oNS.CreateRecipient(OlFrom);
+                    if (oRecip.Resolve())
+                    {
+                        oAE = oRecip.AddressEntry;
+                    }
+                }
+                blnReRead = false;
+            }
+
+            // Lets the new window settle before its fields are set.
+            DoEventsCycle(10);
+
+            if (oAE != null)
+            {
+                oMailItem.Sender = oAE;
+            }
+
+            if (OlReplyTo != "")
+            {
+                oMailItem.ReplyRecipients.Add(OlReplyTo).Resolve();
+            }
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace SetFrom2010_shared
         private PropertyPageSite propertyPageSite;
 
         private string sOLVersion = "14";
-        private string OlFrom, OlOrigFrom, OlReplyTo, OlOrigReplyTo, sProfileName = "";
+        private string OlFrom, OlOrigFrom = "", OlReplyTo, OlOrigReplyTo = "", sProfileName = "";
         private bool blnRealClick;
 
         public SetFrom2010PropertyPage()

@@ -23,7 +23,7 @@ namespace SetFrom2010_shared
         public SetFrom2010PropertyPage()
         {
             InitializeComponent();
-            this.Load += new EventHandler(this.UserControl1_Load);
+            this.Load += new EventHandler(this.SetFrom2010PropertyPage_Load);
         }
 
         void PropertyPage.Apply()
@@ -71,7 +71,7 @@ namespace SetFrom2010_shared
             this.propertyPageSite.OnStatusChange();
         }
 
-        private void UserControl1_Load(object sender, System.EventArgs e)
+        private void SetFrom2010PropertyPage_Load(object sender, System.EventArgs e)
         {
             // The site has to be fetched before InitSub, because InitSub reads the Application
             // object from it.

@@ -1,4 +1,4 @@
-// The start: plays Outlook's part. It starts the stand-in Outlook on profile "Outlook" with one
+// Plays Outlook's part. It starts the stand-in Outlook on profile "Outlook" with one
 // explorer window, loads the add-in as Outlook does, runs the verbs on its command line in order,
 // then shuts the add-in down.
 using System;
